@@ -30,23 +30,23 @@ public class AnimatorController : MonoBehaviour
     {      
         string randomIdleName = Random.Range(0, 2) == 0 ? Idle1_Animation : Idle2_Animation;
 
-        _animation.Play(Idle1_Animation);
+        _animation.Play(randomIdleName);
     }
     private void PlayHitAnimation()
     {
-        _animation.Play(Deth_Animation);
+        _animation.Play(GetHit_Animation);
     }
     private void PlayRunningAnimation()
     {
-        _animation.Play(Deth_Animation);
+        _animation.Play(Running_Animation);
     }
     private void PlayWalkingAnimation()
     {
-        _animation.Play(Deth_Animation);
+        _animation.Play(Walking_Animation);
     }
 	private void PlayRunningBiteAnimation()
 	{
-		_animation.Play (Deth_Animation);
+		_animation.Play (RunningBite_Animation);
 	}
 	private void PlayWalkingBiteAnimation()
 	{

@@ -82,9 +82,8 @@ public class HomeControls : MonoBehaviour
 
             int currentMeat = DataBase.MeatCollected;
             int upgradeMeat = DataBase.get_LevelUPCost(levelNumber);
-            // Strictly greater, so meat equal to the cost is not enough: with a cost of 100, 100
-            // meat fails and 101 leaves 1.
-            if (currentMeat > upgradeMeat)
+            // Meat equal to the cost is enough: with a cost of 100, 100 meat leaves 0.
+            if (currentMeat >= upgradeMeat)
             {
                 PlaySound(Parameters.buttonClicksound);
                 Parameters.totalMeatText.text = "" + (currentMeat - upgradeMeat);
@@ -115,7 +114,7 @@ public class HomeControls : MonoBehaviour
             }
             int currentMeat = DataBase.MeatCollected;
             int upgradeMeat = DataBase.get_LevelUPCost(levelNumber);
-            if (currentMeat > upgradeMeat)
+            if (currentMeat >= upgradeMeat)
             {
                 PlaySound(Parameters.buttonClicksound);
 
@@ -145,13 +144,13 @@ public class HomeControls : MonoBehaviour
             }
             int currentMeat = DataBase.MeatCollected;
             int upgradeMeat = DataBase.get_LevelUPCost(levelNumber);
-            if (currentMeat > upgradeMeat)
+            if (currentMeat >= upgradeMeat)
             {
                 PlaySound(Parameters.buttonClicksound);
 
                 Parameters.totalMeatText.text = "" + (currentMeat - upgradeMeat);
                 DataBase.MeatCollected = currentMeat - upgradeMeat;
-                DataBase.currentSpeedthLevel = levelNumber + 1;
+                DataBase.currentSpeedLevel = levelNumber + 1;
 
                 Parameters.upgradeText[2].text = "" + DataBase.get_LevelUPCost(levelNumber + 1);
                 Parameters.upgrade_Slider[2].fillAmount = (float)(levelNumber + 1) / Parameters.total_UpgradeLevel;
@@ -177,7 +176,7 @@ public class HomeControls : MonoBehaviour
     public void SoundLevelUpBtnDown(float deltaValue)
     {
         musicBtndown = true;
-        CancelInvoke("MusicLevelUpBtnDown");
+        CancelInvoke("RecursiveCallMusic");
 
         // Only the sign is kept, so held repeats step by a fixed 0.03.
         direction = deltaValue > 0 ? 1 : -1;
@@ -204,7 +203,7 @@ public class HomeControls : MonoBehaviour
     public void MusicLevelUpBtnDown(float deltaValue)
     {
         musicBtndown = true;
-        CancelInvoke("SoundLevelUpBtnDown");
+        CancelInvoke("RecursiveCallSound");
 
         direction = deltaValue > 0 ? 1 : -1;
         musicLevel = Mathf.Clamp(musicLevel + deltaValue, 0f, 1f);

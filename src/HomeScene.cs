@@ -75,6 +75,8 @@ public class HomeScene : MonoBehaviour {
 	}
 	public void GoBack()
 	{
+		if (backBtnClick != null)
+			backBtnClick ();
 		SwitchPanel (0);
 		PlaySound (buttonClickSound);
 		// Index 1 is the second Image found; the search starts at the button itself.
@@ -123,6 +125,18 @@ public class HomeScene : MonoBehaviour {
 		PlaySound (buttonClickSound);
 	}
 	//Adventure And Battlepanel buttons
+
+	// The level buttons in BattelLevels: level counts from 0 and starts only when it is unlocked.
+	public void en_PlayLevel(int level)
+	{
+		int gameType = BattlesPlayPanel.activeInHierarchy ? 1 : 0;
+		if (level > (gameType == 0 ? Database.DataBase.get_AdeventureLevelsUnlocked : Database.DataBase.get_BattleLevelsUnlocked))
+			return;
+		GlobalValues.currentGameType = gameType;
+		GlobalValues.CurrentLevel = level;
+		Application.LoadLevel ("LoadingScene");
+		PlaySound (buttonClickSound);
+	}
 
 	public void en_AdventurePanel()
 	{

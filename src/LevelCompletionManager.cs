@@ -113,9 +113,9 @@ public class LevelCompletionManager : MonoBehaviour {
 
                     Next_LevelBtn.SetActive (true);
 				
-				// Raised only on the first completed frame, guarded by is_LevelCompleted; it
-				// throws if no handler is subscribed.
-				onlevelComplete ();
+				// Raised only on the first completed frame, guarded by is_LevelCompleted.
+				if (onlevelComplete != null)
+					onlevelComplete ();
 				levelCompletePanel.SetActive (true);
 				is_LevelCompleted = true;
 				
@@ -143,7 +143,8 @@ public class LevelCompletionManager : MonoBehaviour {
 					levelCompletePanel.SetActive (true);
 					is_LevelCompleted = true;
 					
-					onlevelComplete ();
+					if (onlevelComplete != null)
+						onlevelComplete ();
 				}
 			}
 			
@@ -171,7 +172,7 @@ public class LevelCompletionManager : MonoBehaviour {
 		// The battle sprite is chosen by the level number, so TargetSprites needs more entries
 		// than the highest battle level.
 		gob.GetComponentInChildren<Image> ().sprite = TargetSprites [GlobalValues.CurrentLevel];
-		gob.GetComponentInChildren<Text> ().text = "4 / " +levelmanager.GenrateBattleLevels[10];
+		gob.GetComponentInChildren<Text> ().text = "0 / " +levelmanager.GenrateBattleLevels[10];
 		targetObject_textList.Add (gob.GetComponentInChildren<Text> ());
 		
 	}

@@ -13,7 +13,7 @@ public class PlayBGSound : MonoBehaviour
         {
             // Every child source takes the saved music level once, on Awake; later changes do not
             // apply here.
-            item.volume = Database.DataBase.get_MusicLevel;
+            item.volume = Database.DataBase.MusicLevel;
 
         }
     }
