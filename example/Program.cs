@@ -78,17 +78,10 @@ public static class Program
     /// </summary>
     static void Tap(GameObject target, string method, string argument)
     {
-        foreach (MonoBehaviour script in target.GetComponents<MonoBehaviour>())
-        {
-            MethodInfo m = script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (m == null)
-                continue;
-            Type type = m.GetParameters().Select(p => p.ParameterType).FirstOrDefault();
-            object value = type == null ? null : typeof(Component).IsAssignableFrom(type) ? GameObject.Find(argument).GetComponent(type) : Convert.ChangeType(argument, type, CultureInfo.InvariantCulture);
-            m.Invoke(script, BindingFlags.DoNotWrapExceptions, null, type == null ? null : new[] { value }, null);
-            return;
-        }
-        throw new ArgumentException(target.name + " has no method " + method);
+        MethodInfo m = target.GetComponents<MonoBehaviour>().Select(s => s.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)).FirstOrDefault(f => f != null) ?? throw new ArgumentException(target.name + " has no method " + method);
+        Type type = m.GetParameters().Select(p => p.ParameterType).FirstOrDefault();
+        object value = type == null ? null : typeof(Component).IsAssignableFrom(type) ? GameObject.Find(argument).GetComponent(type) : Convert.ChangeType(argument, type, CultureInfo.InvariantCulture);
+        target.SendMessage(method, value);
     }
 
     /// <summary>Registers each scene's builder under the scene's name.</summary>
