@@ -50,6 +50,6 @@ public class AnimatorController : MonoBehaviour
 	}
 	private void PlayWalkingBiteAnimation()
 	{
-		_animation.Play (Deth_Animation);
+		_animation.Play (IdelBite_Animation);
 	}
 }

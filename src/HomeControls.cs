@@ -253,12 +253,14 @@ public class HomeControls : MonoBehaviour
 
     /// <summary>
     /// Pointer-up for both volume buttons. Clearing repeateStarted lets the next press start a new
-    /// repeat.
+    /// repeat, so both repeats stop here.
     /// </summary>
     public void SoundMusicBtnUp()
     {
         musicBtndown = false;
         repeateStarted = false;
+        CancelInvoke("RecursiveCallSound");
+        CancelInvoke("RecursiveCallMusic");
     }
     void PlaySound(AudioClip audio, float volumes=-1)
     {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Collections;
 
 /// <summary>
 /// Home-menu controller: switches panels, plays click sounds and opens rating, social and share
@@ -69,7 +70,7 @@ public class HomeScene : MonoBehaviour {
 	}
 	public void ShareAPP()
 	{
-		ShareImage ();
+		StartCoroutine (ShareImage ());
 		PlaySound (buttonClickSound);
 
 	}
@@ -301,14 +302,18 @@ public class HomeScene : MonoBehaviour {
 
 
 
-	public void ShareImage()
+	public IEnumerator ShareImage()
 	{
 		
 		string text = "This Game is Awsome Play it ...";
 
 		string url = Application.persistentDataPath+ "/ScreenShot.png";
-		// A relative name is written under persistentDataPath on Android, which matches url.
+		// A relative name is written under persistentDataPath on Android, which matches url. The file
+		// is written only at the end of the frame, so the old one goes and the intent waits for the new.
+		System.IO.File.Delete(url);
 		Application.CaptureScreenshot("ScreenShot.png");
+		while (!System.IO.File.Exists(url))
+			yield return null;
 		try
 		{
 			string AppLinkUrl = GlobalValues.rateUsLink;
@@ -326,14 +331,15 @@ public class HomeScene : MonoBehaviour {
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "SUBJECT");
 
 
-			intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+			intentObject.Call<AndroidJavaObject>("setType", "image/png");
 			AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 			currentActivity.Call("startActivity", intentObject);
 
 		}
-		catch (System.Exception)
+		catch (System.Exception e)
 		{
+			Debug.Log(e);
 		}
 
 	}

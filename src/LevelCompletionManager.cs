@@ -122,7 +122,7 @@ public class LevelCompletionManager : MonoBehaviour {
 			}
 
 			//check if player is dead
-			if (GlobalValues.is_PlayerDead) {
+			if (GlobalValues.is_PlayerDead && !is_LevelCompleted) {
 				Next_LevelBtn.SetActive (false);
 				levelCompletePanel.GetComponentsInChildren<Text> (true) [1].text = "Level Fail";
 				levelCompletePanel.SetActive (true);
@@ -149,7 +149,7 @@ public class LevelCompletionManager : MonoBehaviour {
 			}
 			
 			//check if player is dead
-			if (GlobalValues.is_PlayerDead) {
+			if (GlobalValues.is_PlayerDead && !is_LevelCompleted) {
 				Next_LevelBtn.SetActive (false);
 				levelCompletePanel.GetComponentsInChildren<Text> (true) [1].text = "Level Fail";
 				levelCompletePanel.SetActive (true);

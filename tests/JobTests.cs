@@ -144,9 +144,14 @@ public class JobTests : IDisposable
     [Fact]
     public void ShareWritesAScreenshotAndStartsTheShareIntent()
     {
-        Open("HomeScene", "tap HomeScene ShareAPP");
+        // The screenshot is written at the frame's end: the intent waits for it, not the earlier one.
         string screenshot = Path.Combine(Application.persistentDataPath, "ScreenShot.png");
-        Assert.True(File.Exists(screenshot));
+        File.WriteAllText(screenshot, "earlier");
+        Open("HomeScene");
+        GameObject.Find("HomeScene").SendMessage("ShareAPP");
+        Assert.DoesNotContain("startActivity", console.ToString());
+        Run("wait 0.1");
+        Assert.Equal(0, new FileInfo(screenshot).Length);
         string started = console.ToString();
         Assert.Contains("startActivity android.content.Intent{Action=android.intent.action.SEND", started);
         Assert.Contains("android.intent.extra.STREAM=android.net.Uri{parse=file://" + screenshot + "}", started);
@@ -327,7 +332,7 @@ public class JobTests : IDisposable
     {
         Open("GameScene");
         GameObject animal = GameObject.Find("Animal");
-        foreach (var (message, clip) in new[] { ("PlayDethAnimation", "Deth"), ("PlayHitAnimation", "GetHit"), ("PlayRunningAnimation", "Running"), ("PlayWalkingAnimation", "Walking"), ("PlayRunningBiteAnimation", "RunningBite") })
+        foreach (var (message, clip) in new[] { ("PlayDethAnimation", "Deth"), ("PlayHitAnimation", "GetHit"), ("PlayRunningAnimation", "Running"), ("PlayWalkingAnimation", "Walking"), ("PlayRunningBiteAnimation", "RunningBite"), ("PlayWalkingBiteAnimation", "IdelBite") })
         {
             animal.SendMessage(message);
             Assert.Equal("Animal | animation " + clip, Line("Animal"));

@@ -34,6 +34,7 @@ namespace UnityEngine
         internal static readonly List<Pending> invokes = new List<Pending>();
         internal static readonly List<(Object obj, double due)> doomed = new List<(Object, double)>();
         internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
+        internal static readonly List<string> screenshots = new List<string>();
         internal static int frame;
         internal static double time;
         static bool building;
@@ -44,7 +45,7 @@ namespace UnityEngine
             Input.down.Add(key);
         }
 
-        /// <summary>One frame: Start, Update, coroutines, due Invokes and destroys, scene loads.</summary>
+        /// <summary>One frame: Start, Update, coroutines, due Invokes and destroys, scene loads, screenshots.</summary>
         public static void Step(float deltaTime)
         {
             frame++;
@@ -98,6 +99,12 @@ namespace UnityEngine
                 if (op.isDone)
                     Application.LoadLevel(op.scene);
             }
+            foreach (string file in screenshots)
+            {
+                Directory.CreateDirectory(Application.persistentDataPath);
+                File.WriteAllBytes(Path.Combine(Application.persistentDataPath, file), new byte[0]);
+            }
+            screenshots.Clear();
             Input.down.Clear();
         }
 
@@ -210,11 +217,10 @@ namespace UnityEngine
             return op;
         }
 
-        /// <summary>Writes a blank placeholder, since nothing is rendered here.</summary>
+        /// <summary>A blank placeholder, since nothing is rendered here, written at the end of the frame.</summary>
         public static void CaptureScreenshot(string filename)
         {
-            Directory.CreateDirectory(persistentDataPath);
-            File.WriteAllBytes(Path.Combine(persistentDataPath, filename), new byte[0]);
+            EngineHost.screenshots.Add(filename);
         }
     }
 
