@@ -237,7 +237,7 @@ public class HomeControls : MonoBehaviour
 
     void RecursiveCallSound()
     {
-        // Stops itself once release clears the flag.
+        // Release cancels it; the flag check stops it too.
         if (musicBtndown)
             SoundLevelUpBtnDown(direction * 0.03f);
         else
