@@ -166,16 +166,16 @@ public class HomeControls : MonoBehaviour
     }
 
     /// <summary>
-    /// musicBtndown is shared by both volume bars and means any volume button is held;
-    /// repeateStarted keeps only one repeat running.
+    /// volumeBtndown means that a volume button of either bar is held; repeateStarted keeps only
+    /// one repeat running.
     /// </summary>
-    bool musicBtndown;
+    bool volumeBtndown;
     bool repeateStarted;
 
     float direction;
     public void SoundLevelUpBtnDown(float deltaValue)
     {
-        musicBtndown = true;
+        volumeBtndown = true;
         CancelInvoke("RecursiveCallMusic");
 
         // Only the sign is kept, so held repeats step by a fixed 0.03.
@@ -202,7 +202,7 @@ public class HomeControls : MonoBehaviour
 
     public void MusicLevelUpBtnDown(float deltaValue)
     {
-        musicBtndown = true;
+        volumeBtndown = true;
         CancelInvoke("RecursiveCallSound");
 
         direction = deltaValue > 0 ? 1 : -1;
@@ -238,14 +238,14 @@ public class HomeControls : MonoBehaviour
     void RecursiveCallSound()
     {
         // Release cancels it; the flag check stops it too.
-        if (musicBtndown)
+        if (volumeBtndown)
             SoundLevelUpBtnDown(direction * 0.03f);
         else
             CancelInvoke("RecursiveCallSound");
     }
     void RecursiveCallMusic()
     {
-        if (musicBtndown)
+        if (volumeBtndown)
             MusicLevelUpBtnDown(direction * 0.03f);
         else
             CancelInvoke("RecursiveCallMusic");
@@ -257,7 +257,7 @@ public class HomeControls : MonoBehaviour
     /// </summary>
     public void SoundMusicBtnUp()
     {
-        musicBtndown = false;
+        volumeBtndown = false;
         repeateStarted = false;
         CancelInvoke("RecursiveCallSound");
         CancelInvoke("RecursiveCallMusic");
